@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.Logic.Actors.Turrets
+{
+    /// <summary>
+    /// Simple rotorizable turret
+    /// </summary>
+    public class Miner :Turret
+    {
+    }
+}

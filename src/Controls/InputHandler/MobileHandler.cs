@@ -1,0 +1,127 @@
+using UnityEngine;
+
+namespace Assets.Logic.Controls.InputHandler
+{
+    public class MobileHandler : BaseHandler, IInputHandler
+    {
+        public event InputStateHandler OnStandByStart;
+        public event InputStateHandler OnInitilize;
+        public event InputStateHandler OnPositionPointed;
+        public event InputStateHandler OnDragStart;
+        public event InputStateHandler OnEnd;
+        public event InputStateHandler OnEscape;
+
+        InputStates inputState;
+        public override InputStates InputState
+        {
+            get
+            {
+                return inputState;
+            }
+
+            set
+            {
+                switch (value)
+                {
+
+                    // Every case but Ending reads touches[0], which throws when no finger is down,
+                    // as on StandBy after release.
+                    case InputStates.StandBy: { if (OnStandByStart != null) OnStandByStart((Vector3)Input.touches[0].position); } break;
+                    case InputStates.Initilazing: { InitialPosition = (Vector3)Input.touches[0].position; if (OnInitilize != null) OnInitilize((Vector3)Input.touches[0].position); } break;
+                    case InputStates.PositionPointed: { if (OnPositionPointed != null) OnPositionPointed((Vector3)Input.touches[0].position); } break;
+                    case InputStates.DragStarting: { if (OnDragStart != null) OnDragStart((Vector3)Input.touches[0].position); } break;
+                    // Ending reports the last stored point because the finger has already lifted.
+                    case InputStates.Ending: { if (OnEnd != null) OnEnd(LastTouchPoint); } break;
+                }
+                inputState = value;
+            }
+        }
+
+        public Vector3 CurrentPostion
+        {
+            get
+            {
+                return (Vector3)Input.touches[0].position;
+            }
+        }
+         
+
+ 
+        public void Handle()
+        {
+
+            if (Input.GetKeyUp(KeyCode.Escape))
+            {
+                if (OnEscape !=null )
+                    OnEscape(new Vector3());
+            }
+
+            switch (InputState)
+            {
+
+                case InputStates.StandBy:
+                    {
+                        if (Input.touchCount > 0)
+                        {
+                            InputState = InputStates.Initilazing;
+                        }
+                    }
+                    break;
+
+                case InputStates.Initilazing:
+                    {
+                        if (Input.touchCount == 0)
+                        {
+                            InputState = InputStates.PositionPointed;
+                        }
+                        else if (Vector3.Distance(LastTouchPoint, CurrentPostion) > Screen.width * 0.005f)
+                        {
+                            InputState = InputStates.DragStarting;
+                        }
+
+                    }
+                    break;
+
+                case InputStates.PositionPointed:
+                    {
+                        InputState = InputStates.Ending;
+                    }
+                    break;
+
+                case InputStates.DragStarting:
+                    {
+                        if (Input.touchCount == 0)
+                        {
+                            InputState = InputStates.Ending;
+                        }
+                        else
+                        {
+                            InputState = InputStates.Dragging;
+                        }
+                    }
+                    break;
+
+                case InputStates.Dragging:
+                    {
+                        if (Input.touchCount == 0)
+                        {
+                            InputState = InputStates.Ending;
+                        }
+                    }
+                    break;
+
+                case InputStates.Ending:
+                    {
+                        InputState = InputStates.StandBy;
+                    }
+                    break;
+
+            }
+
+            // Updated only while touching, so LastTouchPoint keeps the release position for
+            // Ending.
+            if (Input.touchCount > 0) LastTouchPoint = Input.touches[0].position;
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Logic
+{
+    /// <summary>
+    /// The toast callback receives one BTNTypes value: BTNYes, BTNNo or BTNOk.
+    /// </summary>
+    public delegate void DLGToast(Assets.Logic.GUIS.Toastz.BTNTypes btnType);
+    public delegate void DLGPowerUpTake();
+    public delegate void DlgOnGameEnd();
+}

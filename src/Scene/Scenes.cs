@@ -1,0 +1,12 @@
+namespace Assets.Logic.Scene
+{
+    /// <summary>
+    /// Garage is zero, so it is the default Scenes value.
+    /// </summary>
+    public enum Scenes
+    {
+        Garage,
+        DeathMatch,
+        Armory
+    }
+}
