@@ -111,7 +111,6 @@ public class Manager
         }
     }
 
-    public delegate void DLGToast(BTNTypes btnType);
     public event DLGToast OnToastConfirm;
     /// <summary>
     /// The dialog is hidden before listeners run, so a listener may open a new dialog without it
@@ -132,7 +131,6 @@ public class Manager
     }
 
 
-    public delegate void DLGPowerUpTake();
     public event DLGPowerUpTake OnPowerUpChange;
     public void TriggerPowerUpEffects()
     {
@@ -328,7 +326,6 @@ public class Manager
     }
 
     #region End Game
-    public delegate void DlgOnGameEnd();
     public event DlgOnGameEnd OnGameEnd;
 
     /// <summary>

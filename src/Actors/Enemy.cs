@@ -1,8 +1,6 @@
-using Assets.Logic.AI;
 using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.Effects;
 using Assets.Logic.Actors.Enemies;
-using Assets.Logic.Actors.Ground;
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Mission;
 using System;

@@ -6,7 +6,6 @@ using UnityEngine;
 using Assets.Logic.Actors.Turrets;
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Utils;
-using Assets.Logic.Utils.Helper;
 using Assets.Logic.Data;
 using Assets.Logic.Actors.BattleCars;
 

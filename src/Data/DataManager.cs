@@ -61,7 +61,7 @@ namespace Assets.Logic.Data
 
         public string DataPath
         {
-            get { return Application.persistentDataPath + "\\sw.pdt"; }
+            get { return Path.Combine(Application.persistentDataPath, "sw.pdt"); }
         }
 
         public static DataManager Instance

@@ -16,8 +16,6 @@ namespace Assets.Logic.Velnefen
         /// </summary>
         public static Dictionary<string, int> MarketDictionary = new Dictionary<string, int> { { SoomlaGS.Prod1ID, 20 }, { SoomlaGS.Prod2ID, 50 }, { SoomlaGS.Prod3ID, 120 } };
 
-        public delegate void PurchaseHandler();
-
         public event PurchaseHandler OnPurchase;
         public event PurchaseHandler OnInit;
 

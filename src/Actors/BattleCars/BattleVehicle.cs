@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 
 using Assets.Logic.Utils;
-using Assets.Logic.Utils.Helper;
 using Assets.Logic.Actors.Turrets;
 using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.GUIS;

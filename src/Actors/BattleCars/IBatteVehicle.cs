@@ -1,9 +1,10 @@
 using UnityEngine;
+using Assets.Logic.Velnefen;
 
 namespace Assets.Logic.Actors.BattleCars
 {
     public delegate void DlgOnPreDestroy(GameObject obj);
-    public interface IBatteVehicle
+    public interface IBatteVehicle : IUnlockable
     {
         event DlgOnPreDestroy OnpreDestroy;
         int SocketLimit { get; set; }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Actors.Turrets;
-using Assets.Logic.Utils.Helper;
 using Assets.Logic.Controls.InputHandler;
 
 namespace Assets.Logic.Actors.BattleCars

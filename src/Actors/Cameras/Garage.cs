@@ -7,7 +7,6 @@ using Assets.Logic.Data;
 using Assets.Logic.Actors.Turrets;
 using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Utils;
-using Assets.Logic.Utils.Helper;
 
 namespace Assets.Logic.Actors.Cameras
 {

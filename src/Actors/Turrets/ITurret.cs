@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.Effects;
 using Assets.Logic.Actors.Shells;
+using Assets.Logic.Velnefen;
 
 namespace Assets.Logic.Actors.Turrets
 {
@@ -10,7 +11,7 @@ namespace Assets.Logic.Actors.Turrets
     /// signature.
     /// </summary>
     public delegate void DLGOnMountChange();
-    public interface ITurret
+    public interface ITurret : IUnlockable
     {
         /// <summary>
         /// Parameterless, so handlers must read Mounted themselves.

@@ -5,7 +5,6 @@ using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.Effects;
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Actors.Shells;
-using Assets.Logic.Actors.SpaceShips;
 using Assets.Logic.Velnefen;
 using UnityEngine;
 
