@@ -132,7 +132,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var component = (Component)Activator.CreateInstance(type, true);
-            component.gameObject = this;
+            component.owner = this;
             components.Add(component);
             return component;
         }
@@ -182,7 +182,9 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; internal set; }
+        internal GameObject owner;
+
+        public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return gameObject.transform; } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 

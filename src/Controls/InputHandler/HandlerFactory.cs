@@ -11,10 +11,9 @@ namespace Assets.Logic.Controls.InputHandler
             if(currentHandler != null)
                 return currentHandler;
             
-            // On Android the mobile handler is created but then replaced by the next line, so a
-            // DesktopHandler is always returned.
+            // Android gets the touch handler, every other platform the mouse handler.
             if (Application.platform == RuntimePlatform.Android)  currentHandler = new MobileHandler();
-            currentHandler = new DesktopHandler();
+            else currentHandler = new DesktopHandler();
 
             return currentHandler;
         }

@@ -24,11 +24,11 @@ namespace Assets.Logic.Controls.InputHandler
                 switch (value)
                 {
 
-                    // Every case but Ending reads touches[0], which throws when no finger is down,
-                    // as on StandBy after release.
-                    case InputStates.StandBy: { if (OnStandByStart != null) OnStandByStart((Vector3)Input.touches[0].position); } break;
+                    // StandBy and PositionPointed follow a release, when no finger is down, so they
+                    // report the last stored point as Ending does; the others read touches[0].
+                    case InputStates.StandBy: { if (OnStandByStart != null) OnStandByStart(LastTouchPoint); } break;
                     case InputStates.Initilazing: { InitialPosition = (Vector3)Input.touches[0].position; if (OnInitilize != null) OnInitilize((Vector3)Input.touches[0].position); } break;
-                    case InputStates.PositionPointed: { if (OnPositionPointed != null) OnPositionPointed((Vector3)Input.touches[0].position); } break;
+                    case InputStates.PositionPointed: { if (OnPositionPointed != null) OnPositionPointed(LastTouchPoint); } break;
                     case InputStates.DragStarting: { if (OnDragStart != null) OnDragStart((Vector3)Input.touches[0].position); } break;
                     // Ending reports the last stored point because the finger has already lifted.
                     case InputStates.Ending: { if (OnEnd != null) OnEnd(LastTouchPoint); } break;
