@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Logic;
+using Assets.Logic.Actors;
+using Assets.Logic.Actors.BattleCars;
+using Assets.Logic.Actors.Turrets;
 using Assets.Logic.Controls.InputHandler;
 using Assets.Logic.Data;
 using Assets.Logic.Velnefen;
@@ -12,6 +15,7 @@ using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -41,14 +45,15 @@ namespace Tests
             Time.timeScale = 1;
             Application.platform = RuntimePlatform.LinuxPlayer;
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            Engine.Errors.Clear();
-            Engine.Logged += Logs.Add;
             Levels.Register();
             Engine.LoadLevel(0);
+            Engine.Errors.Clear();
+            Engine.Logged += Logs.Add;
         }
 
         public void Dispose()
         {
+            Run("up", "frames 1");
             Engine.Logged -= Logs.Add;
             Directory.Delete(Application.persistentDataPath, true);
         }
@@ -100,7 +105,42 @@ namespace Tests
             Click("TurretBox(Clone)", 0);
             Frames(1);
             Click("RunMatch");
-            Frames(9);
+            Frames(10);
+        }
+
+        protected static PlayerVehicle Player
+        {
+            get { return (PlayerVehicle)Manager.Instance.Player; }
+        }
+
+        protected static SceneMaster Master
+        {
+            get { return Find("Master").GetComponent<SceneMaster>(); }
+        }
+
+        /// <summary>
+        /// The wave's first enemy, without its turrets, standing still at the position.
+        /// </summary>
+        protected static Enemy Disarm(Vector3 position)
+        {
+            var enemy = (Enemy)Manager.Instance.Enemies.Single();
+            foreach (var turret in enemy.GetComponentsInChildren<Turret>())
+            {
+                Object.Destroy(turret.gameObject);
+            }
+            enemy.GetComponent<NavMeshAgent>().speed = 0;
+            enemy.transform.position = position;
+            Frames(1);
+            return enemy;
+        }
+
+        /// <summary>
+        /// A copy of the level's prefab of that script, as the scene master drops it.
+        /// </summary>
+        protected static T Spawn<T>(IEnumerable<GameObject> prefabs, Vector3 position) where T : Component
+        {
+            var prefab = prefabs.First(p => p.GetComponent<T>() != null && p.GetComponent<T>().GetType() == typeof(T));
+            return ((GameObject)Object.Instantiate(prefab, position, Quaternion.identity)).GetComponent<T>();
         }
     }
 }

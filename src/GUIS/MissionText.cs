@@ -19,6 +19,13 @@ namespace Assets.Logic.GUIS
                 new Mission.OnComplate(CurrentMission_OnMissionComplate);
         }
 
+        void OnDestroy()
+        {
+            // Unsubscribed so that a text of an earlier level does not pay the gems again.
+            Manager.Instance.CurrentMission.OnMissionComplate -=
+                new Mission.OnComplate(CurrentMission_OnMissionComplate);
+        }
+
         void CurrentMission_OnMissionComplate()
         {
             // Adds 2 gold on completion; the message uses the same 2.
