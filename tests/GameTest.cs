@@ -9,6 +9,7 @@ using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.Turrets;
 using Assets.Logic.Controls.InputHandler;
 using Assets.Logic.Data;
+using Assets.Logic.Utils;
 using Assets.Logic.Velnefen;
 using Host;
 using Soomla.Store;
@@ -119,19 +120,52 @@ namespace Tests
         }
 
         /// <summary>
-        /// The wave's first enemy, without its turrets, standing still at the position.
+        /// The wave's enemy and more of its type, spawned as the scene master spawns them, without
+        /// their turrets and standing still at the positions.
         /// </summary>
+        protected static List<Enemy> Enemies(params Vector3[] positions)
+        {
+            var type = Manager.Instance.Enemies.Single().VehicleType;
+            var spawn = typeof(SceneMaster).GetMethod("spawn", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 1; i < positions.Length; i++)
+            {
+                spawn.Invoke(Master, new object[] { DataManager.Instance.Vehicles.First(v => v.VehicleType == type), Vector3.zero });
+            }
+            Frames(1);
+            var enemies = Manager.Instance.Enemies.Cast<Enemy>().ToList();
+            for (int i = 0; i < enemies.Count; i++)
+            {
+                foreach (var turret in enemies[i].GetComponentsInChildren<Turret>())
+                {
+                    Object.Destroy(turret.gameObject);
+                }
+                enemies[i].GetComponent<NavMeshAgent>().speed = 0;
+                enemies[i].transform.position = positions[i];
+            }
+            Frames(1);
+            return enemies;
+        }
+
         protected static Enemy Disarm(Vector3 position)
         {
-            var enemy = (Enemy)Manager.Instance.Enemies.Single();
-            foreach (var turret in enemy.GetComponentsInChildren<Turret>())
-            {
-                Object.Destroy(turret.gameObject);
-            }
-            enemy.GetComponent<NavMeshAgent>().speed = 0;
-            enemy.transform.position = position;
+            return Enemies(position).Single();
+        }
+
+        /// <summary>
+        /// A turret of that type on the player's car, set up from its data as the scene master
+        /// sets up a mounted turret.
+        /// </summary>
+        protected static Turret Mount(TurretTypes type)
+        {
+            var prefab = Master.Turrets.First(t => t.GetComponent<Turret>().TurretType == type);
+            var turret = ((GameObject)Object.Instantiate(prefab)).GetComponent<Turret>();
+            turret.transform.parent = Player.transform;
+            var data = new CompactTurret();
+            InterfaceMapper.Map<ITurret>(DataManager.Instance.Turrets.First(t => t.TurretType == type), data);
+            data.Parent = Player;
+            InterfaceMapper.Map<ITurret>(data, turret);
             Frames(1);
-            return enemy;
+            return turret;
         }
 
         /// <summary>
