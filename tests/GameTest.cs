@@ -39,6 +39,7 @@ namespace Tests
             SoomlaGS.Initialized = false;
             StoreEvents.OnMarketPurchase = null;
             StoreEvents.OnSoomlaStoreInitialized = null;
+            SoomlaStore.Initialize(null);
             foreach (var id in AndroidStoreWindow.MarketDictionary.Keys)
             {
                 StoreInventory.TakeItem(id, 1);
