@@ -279,8 +279,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index)
         {
             return children[index];
