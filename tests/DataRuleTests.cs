@@ -53,15 +53,25 @@ namespace Tests
         }
 
         [Fact]
-        public void NothingMovesOnceEveryMissionIsDone()
+        public void TheLastMissionsCountAndNothingMovesOnceTheFiftiethIsDone()
         {
             var data = DataManager.Instance.CurrentData;
             data.Mission.LevelIndex = DataManager.LevelLimit - 1;
+            Manager.Instance.CurrentMission = data.Mission;
+            Manager.Instance.Points += 300;
+            Assert.Equal(300, data.Mission.SetValue);
+            DataManager.Instance.SaveData();
+            Assert.Equal(DataManager.LevelLimit, data.Mission.LevelIndex);
+            Assert.False(DataManager.Instance.IsAllMissionsComplated);
+
+            data.Mission.SetValue = data.Mission.GoalValue;
+            DataManager.Instance.SaveData();
+            Manager.Instance.CurrentMission = data.Mission;
             Manager.Instance.Points += 300;
             DataManager.Instance.GetNextMission();
 
             Assert.Equal(0, data.Mission.SetValue);
-            Assert.Equal(DataManager.LevelLimit - 1, data.Mission.LevelIndex);
+            Assert.Equal(DataManager.LevelLimit + 1, data.Mission.LevelIndex);
             Assert.True(DataManager.Instance.IsAllMissionsComplated);
         }
 

@@ -64,6 +64,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TappingTheVehicleAgainKeepsItsTurretMountedSoItCanBeUnmounted()
+        {
+            OpenArmory();
+            foreach (var box in new[] { "VehicleBox(Clone)", "TurretBox(Clone)", "VehicleBox(Clone)", "TurretBox(Clone)" })
+            {
+                Click(box);
+                Frames(1);
+            }
+
+            Assert.Equal("Mounted Turrets: 0/1", Text("TurrentInfoText"));
+        }
+
+        [Fact]
         public void LockedVehicleNeedsTheGemsAndThePreviousVehicle()
         {
             Armory(5, 0);
@@ -123,6 +136,22 @@ namespace Tests
             Assert.Equal("Armory is full!", Text("TxMessage"));
             Assert.Equal("15/15", Text("TurretCounter"));
             Assert.Equal(DataManager.TurretLimit, DataManager.Instance.CurrentData.TurretTressure.Count);
+        }
+
+        [Fact]
+        public void GameOverPagesOnlyThroughTheStoredTurrets()
+        {
+            Armory(5, 5, false);
+            StartMatch();
+            Player.Life -= 100;
+            Frames(2);
+            Click("NextPage");
+            Frames(1);
+            Click("NextPage");
+            Frames(1);
+
+            Assert.Equal(1, Find("GameOverMenu").GetComponent<GameOverMenu>().PageIndex);
+            Assert.Equal(2, Boxes());
         }
 
         [Fact]

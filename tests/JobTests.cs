@@ -292,6 +292,7 @@ namespace Tests
             Run("down 400 240", "frames 1", "move 400 340", "frames 10", "up", "frames 3");
             Assert.Equal(first.x, Player.transform.position.x, 3);
             Assert.True(Player.transform.position.z > 2);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]

@@ -269,6 +269,21 @@ namespace Tests
         }
 
         [Fact]
+        public void RestartWithAPowerUpInEffectStartsClean()
+        {
+            Disarm(new Vector3(100, 0, 100));
+            PowerUp<DoubleDamage>(Vector3.zero);
+            Frames(2);
+            Player.Life -= 100;
+            Frames(2);
+            Click("Restart");
+            Frames(3);
+
+            Assert.Empty(Engine.Errors);
+            Assert.Empty(Manager.Instance.ActivePoweUps);
+        }
+
+        [Fact]
         public void DeathFlowerFiresARingOfPlayerShells()
         {
             Disarm(new Vector3(100, 0, 100));

@@ -138,7 +138,7 @@ namespace Assets.Logic.Data
 
         public bool IsAllMissionsComplated
         {
-            get { return CurrentData != null && CurrentData.Mission != null && CurrentData.Mission.LevelIndex + 1 >= LevelLimit; }
+            get { return CurrentData != null && CurrentData.Mission != null && CurrentData.Mission.LevelIndex > LevelLimit; }
         }
 
         public int LevelIndex

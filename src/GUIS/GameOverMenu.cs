@@ -41,9 +41,8 @@ namespace Assets.Logic.GUIS
             int nextPage = PageIndex + pageInd;
             if (nextPage < 0)
                 return;
-            // The bound uses DataManager.Instance.Turrets, not TurretTressure as BindData does.
-            // With 10 turrets, page 2 passes because 5 * 2 = 10 is not greater than 10.
-            if (pageSize * nextPage > DataManager.Instance.Turrets.Count())
+            // A page must start before the end of the stored turrets that BindData pages through.
+            if (pageSize * nextPage >= DataManager.Instance.CurrentData.TurretTressure.Count)
                 return;
             PageIndex = nextPage;
             BindData();

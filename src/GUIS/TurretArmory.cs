@@ -282,11 +282,12 @@ namespace Assets.Logic.GUIS
                 enableSelectionFrame(item.transform, false);
             }
 
-            // Changing vehicle clears every Mounted flag, since the mounts belonged to the
-            // previous vehicle's sockets.
+            // Changing vehicle resets every Mounted flag to whether the current vehicle holds that
+            // turret, since the old flags belonged to the previous vehicle's sockets.
+            var vehicle = DataManager.Instance.CurrentData.Vehicle;
             foreach (var item in DataManager.Instance.CurrentData.TurretTressure)
             {
-                item.Mounted = false;
+                item.Mounted = vehicle != null && vehicle.Turrets.Any(d => d.ID == item.ID);
             }
 
             //remove all mount gui

@@ -106,8 +106,8 @@ namespace Assets.Logic.Actors.PowerUps
             if (removeOnDestroy)
             {
                 // Removes a single matching entry, so overlapping pickups of the same type each
-                // keep one entry until they are destroyed.
-                Manager.Instance.ActivePoweUps.Remove(Manager.Instance.ActivePoweUps.First(d => d == this.PowerUpType));
+                // keep one entry until they are destroyed; nothing when the list was reset.
+                Manager.Instance.ActivePoweUps.Remove(this.PowerUpType);
                 Manager.Instance.TriggerPowerUpEffects();
             }
         }

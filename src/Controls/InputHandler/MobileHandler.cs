@@ -41,7 +41,8 @@ namespace Assets.Logic.Controls.InputHandler
         {
             get
             {
-                return (Vector3)Input.touches[0].position;
+                // With no finger down, as in the frame after a release, the last stored point.
+                return Input.touchCount > 0 ? (Vector3)Input.touches[0].position : LastTouchPoint;
             }
         }
          
