@@ -77,7 +77,7 @@ namespace Host
             Text("GoldInfo", canvas.transform, typeof(GoldIndicator));
             Text("HighScoreLabel", canvas.transform, typeof(HighScoreLabel));
             Text("MissionCounter", canvas.transform, typeof(MissionCounter));
-            MissionInfo(Ui("MissionGUI", canvas.transform, 300, 100, typeof(MissionGUI)).transform);
+            MissionInfo(canvas.transform);
             Make("AdViewer", null, typeof(AdViewer)).GetComponent<AdViewer>().AdID = "armory-interstitial";
         }
 
@@ -255,8 +255,9 @@ namespace Host
 
         private static void MissionInfo(Transform parent)
         {
-            Text("MissionText", parent, typeof(MissionText));
-            Blank(Ui("MissionICO", parent, 40, 40, typeof(RawImage), typeof(MissionICO)).GetComponent<MissionICO>());
+            var gui = Ui("MissionGUI", parent, 300, 100, typeof(MissionGUI)).transform;
+            Text("MissionText", gui, typeof(MissionText));
+            Blank(Ui("MissionICO", gui, 40, 40, typeof(RawImage), typeof(MissionICO)).GetComponent<MissionICO>());
         }
 
         private static GameObject Make(string name, Transform parent, params Type[] types)

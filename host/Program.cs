@@ -79,7 +79,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The n-th active object of that name: its button's onClick, else its BaseGUI's Touched.
+        /// The n-th active object of that name: its button's onClick, else its BaseGUI's Touched, else
+        /// a line that it has nothing to click.
         /// </summary>
         public static void Click(string name, int n)
         {
@@ -92,9 +93,13 @@ namespace Host
             {
                 go.GetComponent<Button>().onClick.Invoke();
             }
-            else
+            else if (go.GetComponent<BaseGUI>() != null)
             {
                 go.GetComponent<BaseGUI>().Touched();
+            }
+            else
+            {
+                Console.WriteLine("nothing to click on " + name + " " + n);
             }
         }
 
@@ -109,9 +114,18 @@ namespace Host
                 {
                     Console.WriteLine("text " + go.name + ": " + (text.text ?? "").Replace(Environment.NewLine, " | "));
                 }
+                else if (go.GetComponent<Image>() != null)
+                {
+                    Console.WriteLine("image " + go.name + " width " + ((RectTransform)go.transform).rect.width.ToString("F1"));
+                }
                 else if (vehicle != null)
                 {
-                    Console.WriteLine("vehicle " + go.name + " at " + go.transform.position + " life " + vehicle.Life + "/" + vehicle.MaxLife);
+                    // The wheel spins around its own x axis: its signed angle there.
+                    var wheel = go.transform.Find("Wheel").localRotation;
+                    var spin = Mathf.Repeat(2 * Mathf.Atan2(wheel.x, wheel.w) * Mathf.Rad2Deg + 180, 360) - 180;
+                    Console.WriteLine("vehicle " + go.name + " at " + go.transform.position + " life " + vehicle.Life + "/" + vehicle.MaxLife
+                        + " heading " + go.transform.eulerAngles.y.ToString("F1") + " Wheel " + spin.ToString("F1")
+                        + " Dust " + (go.transform.Find("Dust").GetComponent<ParticleSystem>().enableEmission ? "on" : "off"));
                 }
                 else if (go.GetComponent(typeof(IShell)) != null || go.GetComponent<BasePowerUp>() != null)
                 {

@@ -109,7 +109,7 @@ namespace Tests
             }
 
             Assert.True(enemy == null);
-            Assert.Equal(new float[] { 100, 60, 20, -20 }, lives.Distinct());
+            Assert.Equal(new float[] { 100, 60, 20 }, lives.Distinct());
             Assert.Equal(50, Manager.Instance.Points);
             Assert.Equal(1, Manager.Instance.KilledEnemies);
             Assert.Empty(Manager.Instance.Enemies);

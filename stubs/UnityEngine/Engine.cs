@@ -113,8 +113,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame: starts, fixed update, update, agents, invokes, physics messages, one GUI
-        /// pass, then the destructions that are due and a pending level load.
+        /// Runs one frame: starts until none is left, fixed update with the physics messages, update,
+        /// agents, invokes, one GUI pass, then the destructions that are due and a pending level load.
         /// </summary>
         public static void Frame()
         {
@@ -123,16 +123,19 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Input.BeginFrame();
 
-            var pending = Behaviours().Where(b => !b.started).ToList();
-            foreach (var b in pending.Where(b => !b.awoken))
+            List<MonoBehaviour> pending;
+            while ((pending = Behaviours().Where(b => !b.started).ToList()).Count > 0)
             {
-                b.awoken = true;
-                Send(b, "Awake");
-            }
-            foreach (var b in pending.Where(b => !b.destroyed && b.gameObject.activeInHierarchy))
-            {
-                b.started = true;
-                Send(b, "Start");
+                foreach (var b in pending.Where(b => !b.awoken))
+                {
+                    b.awoken = true;
+                    Send(b, "Awake");
+                }
+                foreach (var b in pending.Where(b => !b.destroyed && b.gameObject.activeInHierarchy))
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
             }
             foreach (var go in Active())
             {
@@ -142,11 +145,11 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 SendAll("FixedUpdate");
+                DetectContacts();
             }
             SendAll("Update");
             MoveAgents();
             RunInvokes();
-            DetectContacts();
             GUI.BeginPass();
             SendAll("OnGUI");
 
@@ -241,8 +244,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Two active boxes that begin to overlap send OnTriggerEnter to both objects' scripts when
-        /// either is a trigger, else OnCollisionEnter.
+        /// Two active boxes, one of them with a Rigidbody, that begin to overlap send OnTriggerEnter
+        /// to both objects' scripts when either is a trigger, else OnCollisionEnter.
         /// </summary>
         private static void DetectContacts()
         {
@@ -254,7 +257,7 @@ namespace UnityEngine
                 {
                     var a = boxes[i];
                     var b = boxes[j];
-                    if (!a.bounds.Intersects(b.bounds))
+                    if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null || !a.bounds.Intersects(b.bounds))
                     {
                         continue;
                     }
