@@ -94,6 +94,15 @@ namespace Tests
             Assert.Equal(MissionTypes.KillNEnemy, missions[11].MissionType);
             Assert.Null(missions[11].EnemyType);
             Assert.Equal(6, missions[11].GoalValue);
+
+            var powerUpTypes = new HashSet<PowerUpTypes?>();
+            for (int i = 0; i < 300; i++)
+            {
+                DataManager.Instance.CurrentData.Mission = new MissionSet { LevelIndex = 2, MissionType = MissionTypes.InflictNDamage };
+                DataManager.Instance.GetNextMission();
+                powerUpTypes.Add(DataManager.Instance.CurrentData.Mission.PowerUpType);
+            }
+            Assert.Equal(8, powerUpTypes.Count);
         }
 
         [Fact]

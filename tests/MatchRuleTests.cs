@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Assets.Logic;
 using Assets.Logic.Actors;
+using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.Effects;
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Actors.Shells;
@@ -84,6 +86,15 @@ namespace Tests
         }
 
         [Fact]
+        public void EnemyGetsATurretOnEachSocketEvenFromOneTurretType()
+        {
+            DataManager.Instance.Turrets = DataManager.Instance.Turrets.Where(t => !t.IsEnemyTurret || t.TurretType == TurretTypes.EN1).ToList();
+            typeof(SceneMaster).GetMethod("spawn", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Master, new object[] { DataManager.Instance.Vehicles.First(v => v.VehicleType == BattleVehicles.EN5), new Vector3(0, 0, 60) });
+            Frames(1);
+            Assert.Equal(2, ((Enemy)Manager.Instance.Enemies.Last()).GetComponentsInChildren<Turret>().Length);
+        }
+
+        [Fact]
         public void DoubleDamageDoublesOnlyThePlayersTurrets()
         {
             var plasma = Mount(TurretTypes.TR1);
@@ -137,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RocketDamagesEnemiesStrictlyInsideItsRadius()
+        public void RocketDamagesTheOtherSideStrictlyInsideItsRadius()
         {
             var enemies = Enemies(new Vector3(0, 0, 50), new Vector3(5, 0, 50), new Vector3(-4.9f, 0, 50));
             var rocket = Shell<Rocket>(new Vector3(0, 0, 50), 30, false);
@@ -145,6 +156,12 @@ namespace Tests
 
             Assert.True(rocket == null);
             Assert.Equal(new float[] { 70, 100, 70 }, enemies.Select(e => e.Life));
+
+            enemies[0].transform.position = new Vector3(4, 0, 0);
+            Shell<Rocket>(Vector3.zero, 30, true);
+            Frames(3);
+            Assert.Equal(45, Player.Life);
+            Assert.Equal(70, enemies[0].Life);
         }
 
         [Fact]
@@ -161,7 +178,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MineExplodesOnceOnContactAndNotOnTimeOut()
+        public void MineExplodesOnceOnContactOrOnTimeOut()
         {
             var enemies = Enemies(new Vector3(0, 0, 40), new Vector3(0, 0, 60));
             var mine = Shell<Mine>(new Vector3(0, 0, 40), 40, false);
@@ -172,7 +189,7 @@ namespace Tests
 
             Frames(260);
             Assert.Equal(60, enemies[0].Life);
-            Assert.Equal(100, enemies[1].Life);
+            Assert.Equal(60, enemies[1].Life);
             Assert.DoesNotContain(Engine.Active(), g => g.GetComponent<Mine>() != null);
         }
 
@@ -191,9 +208,10 @@ namespace Tests
         }
 
         [Fact]
-        public void SniperRayHitsTheFirstBoxFromInsideItsOwnCar()
+        public void SniperRayHitsTheFirstBoxFromInsideItsOwnCarAndSparesItsSide()
         {
-            var enemy = Disarm(new Vector3(0, 0, 15));
+            var enemies = Enemies(new Vector3(0, 0, 15), new Vector3(0, 0, 30));
+            var enemy = enemies[0];
             var sniper = (SnipperTurret)Mount(TurretTypes.TR6);
             sniper.Target = enemy;
             sniper.Shoot();
@@ -201,6 +219,12 @@ namespace Tests
             Assert.Equal(13, sniper.GetComponent<LineRenderer>().GetPosition(1).z, 1);
 
             PowerUp<Gold>(new Vector3(0, 0, 8));
+            sniper.Shoot();
+            Assert.Equal(85, enemy.Life);
+
+            sniper.transform.position = enemies[1].transform.position;
+            sniper.Parent = enemies[1];
+            sniper.Target = Player;
             sniper.Shoot();
             Assert.Equal(85, enemy.Life);
         }

@@ -130,8 +130,8 @@ namespace Assets.Logic.Actors
 
         #region Enemy Members
         /// <summary>
-        /// Picks cnt random enemy turrets with sequential SocketIndex values. Duplicates are
-        /// possible, and SocketIndex is written onto the shared DataManager objects themselves.
+        /// Picks cnt random enemy turrets with sequential SocketIndex values. Each pick is a copy
+        /// of the DataManager object, so a turret picked twice keeps both sockets.
         /// </summary>
         private List<ITurret> getEnemyTurrets(int cnt)
         {
@@ -140,7 +140,8 @@ namespace Assets.Logic.Actors
             List<ITurret> result = new List<ITurret>();
             for(int i =0;i<cnt;i++)
             {
-                var debugTest = data.ElementAt(rnd.Next(data.Count()));
+                var debugTest = new CompactTurret();
+                InterfaceMapper.Map<ITurret>(data.ElementAt(rnd.Next(data.Count())), debugTest);
                 debugTest.SocketIndex = result.Count;
                 result.Add(debugTest);
             }

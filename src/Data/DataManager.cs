@@ -199,7 +199,7 @@ namespace Assets.Logic.Data
                         break;
 
                     case MissionTypes.CollectNPoweUp:
-                        nextMission.PowerUpType = (Assets.Logic.Actors.PowerUps.PowerUpTypes)new System.Random().Next((int)Enum.GetValues(typeof(MissionTypes)).Cast<MissionTypes>().Max() + 1);
+                        nextMission.PowerUpType = (Assets.Logic.Actors.PowerUps.PowerUpTypes)new System.Random().Next((int)Enum.GetValues(typeof(Assets.Logic.Actors.PowerUps.PowerUpTypes)).Cast<Assets.Logic.Actors.PowerUps.PowerUpTypes>().Max() + 1);
                         nextMission.GoalValue = 1;
                         break;
 

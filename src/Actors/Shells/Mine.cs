@@ -80,8 +80,7 @@ namespace Assets.Logic.Actors.Shells
             }
             //Destroy explosion
             exploded = true;
-            // Passes null to Rocket.HitEffect, which returns at once on null, so timing out deals
-            // no damage.
+            // Passes null to Rocket.HitEffect, which explodes with area damage on timing out.
             base.HitEffect(null);
         }
     }

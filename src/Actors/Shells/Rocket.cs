@@ -23,15 +23,15 @@ namespace Assets.Logic.Actors.Shells
         {
             //Allow explosion on near enemies,even in self colision
             //Ignore another shell on collider
-            if (collision == null || collision.gameObject.GetComponent(typeof(IShell)) != null)
+            if (collision != null && collision.gameObject.GetComponent(typeof(IShell)) != null)
             {
                 return;
             }
-            List<IBatteVehicle> vehicles = new List<IBatteVehicle>();
-            foreach (IBatteVehicle enemy in Manager.Instance.Enemies)
+            List<IBatteVehicle> vehicles = IsEnemyShell ? new List<IBatteVehicle> { Manager.Instance.Player } : Manager.Instance.Enemies;
+            foreach (IBatteVehicle enemy in vehicles)
             {
-                // Area damage uses a strict less-than, so an enemy at exactly Radius is missed,
-                // and it reaches only Manager.Instance.Enemies whoever fired it.
+                // Area damage uses a strict less-than, so a vehicle at exactly Radius is missed,
+                // and it reaches the other side of whoever fired it.
                 if (Vector3.Distance(enemy.GO.transform.position, this.gameObject.transform.position) < Radius)
                 {
                     enemy.Life -= this.Damage;

@@ -37,7 +37,8 @@ namespace Assets.Logic.Actors.Turrets
                 //Ignore another shell on the fight!!!
                 IBatteVehicle vehicle = hit.collider.gameObject.GetComponent(typeof(IBatteVehicle)) as IBatteVehicle;
 
-                if (vehicle != null)
+                // A vehicle of the turret's own side stops the ray unharmed.
+                if (vehicle != null && vehicle.IsEnemy != Parent.IsEnemy)
                 {
                     //Kick for timeout
                     PlaySound();
