@@ -51,11 +51,10 @@ namespace Assets.Logic.Actors
             base.Init();
             //Add self to manager enemy list
             Manager.Instance.Enemies.Add(this);
-            // Roughly even odds: Next(10) returns 0 to 9, so values 0 to 4 give Agressive and 5 to
-            // 9 give Regular.
-            System.Random r = new System.Random();
+            // Even odds from the engine's shared generator, so enemies made in the same tick differ:
+            // below 5 of 10 gives Agressive, the rest Regular.
             //Define wonder ai type
-            if (r.Next(10) < 5)
+            if (UnityEngine.Random.Range(0f, 10f) < 5)
             {
                 aiType = AITypes.Agressive;
             }
@@ -131,12 +130,13 @@ namespace Assets.Logic.Actors
                 navMeshAgent.Stop();
                 return;
             }
-            // The random offset of up to 10 units is applied on x and y only; z stays at the
-            // player's z.
+            // The random offset of up to 10 units is applied on x and z, along the ground.
             float offset = 10f;
             //Find next navigation point
-            targetPosition = Manager.Instance.Player.GO.transform.position + new Vector3(UnityEngine.Random.Range(-offset, offset), UnityEngine.Random.Range(-offset, offset), 0);
+            targetPosition = Manager.Instance.Player.GO.transform.position + new Vector3(UnityEngine.Random.Range(-offset, offset), 0, UnityEngine.Random.Range(-offset, offset));
 
+            // Moves again after a Freeze or a pause stopped the agent.
+            navMeshAgent.Resume();
 
             navMeshAgent.SetDestination(targetPosition);
 
@@ -149,8 +149,8 @@ namespace Assets.Logic.Actors
         {
             //Evita colisão entre os inimigos
             Vector3 plotVector =collision.gameObject.transform.position - gameObject.transform.position;
-            // Turns the enemy toward the direction of the other collider.
-            gameObject.transform.LookAt(gameObject.transform.forward + plotVector.normalized);
+            // Turns the enemy halfway between its heading and the direction of the other collider.
+            gameObject.transform.LookAt(gameObject.transform.position + gameObject.transform.forward + plotVector.normalized);
         }
 
        /// <summary>

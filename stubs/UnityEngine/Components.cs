@@ -132,24 +132,30 @@ namespace UnityEngine
 
     /// <summary>
     /// Moves its object straight towards the destination along the ground at speed units a
-    /// second; the engine moves it each frame.
+    /// second; the engine moves it each frame. Once stopped it stands until resumed.
     /// </summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
         internal Vector3 destination;
-        internal bool moving;
+        internal bool hasPath;
+        internal bool stopped;
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            moving = true;
+            hasPath = true;
             return true;
         }
 
         public void Stop()
         {
-            moving = false;
+            stopped = true;
+        }
+
+        public void Resume()
+        {
+            stopped = false;
         }
     }
 

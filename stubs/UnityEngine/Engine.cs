@@ -234,7 +234,7 @@ namespace UnityEngine
 
         private static void MoveAgents()
         {
-            foreach (var agent in Active().Select(g => g.GetComponent<NavMeshAgent>()).Where(a => a != null && a.moving))
+            foreach (var agent in Active().Select(g => g.GetComponent<NavMeshAgent>()).Where(a => a != null && a.hasPath && !a.stopped))
             {
                 var position = agent.transform.position;
                 var step = agent.destination - position;

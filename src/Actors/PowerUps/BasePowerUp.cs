@@ -120,7 +120,7 @@ namespace Assets.Logic.Actors.PowerUps
         /// <returns>Original base value or boosted value</returns>
         public float CheckPowerUpBoost(float baseValue)
         {
-            Effect boostEffect = Manager.Instance.ActiveGlobalEffects.FirstOrDefault(d => d.EffectType == EffectTypes.PowerUpBoost);
+            Effect boostEffect = Manager.Instance.ActiveGlobalEffects.FirstOrDefault(d => d.EffectType == EffectTypes.PowerUpBoost && d.PowerUpType == this.PowerUpType);
             if (boostEffect != null && boostEffect.PowerUpType == this.PowerUpType)
             {
                 // Example: base 10 with boosts of 0.2 and 0.3 for this type returns 10 + 10 × 0.5

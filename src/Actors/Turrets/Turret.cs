@@ -81,6 +81,7 @@ namespace Assets.Logic.Actors.Turrets
                             if (Target != null)
                             {
                                 Target.Locked = false;
+                                Target.OnpreDestroy -= Target_OnpreDestroy;
                             }
                             Target = null;
                         } break;
@@ -249,8 +250,7 @@ namespace Assets.Logic.Actors.Turrets
             //-- If we have found any target in range.
             if ((Vector3.Distance((gameObject.transform.position), (Target.GO.transform.position))) <= Range)
             {
-                // Subscribes on every engagement, so a target picked again gets another handler
-                // added to OnpreDestroy.
+                // Subscribes on every engagement; going back to Searching unsubscribes.
                 Target.OnpreDestroy += Target_OnpreDestroy;
                 State = TurretStates.Engageing;
             }
