@@ -5,6 +5,7 @@ using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Actors.PowerUps;
 using Assets.Logic.Actors.Shells;
 using Assets.Logic.GUIS;
+using Assets.Logic.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,7 +26,7 @@ namespace Host
             Screen.height = 480;
             Engine.Logged += Console.WriteLine;
             Levels.Register();
-            Engine.LoadLevel(0);
+            Engine.LoadLevel((int)Scenes.Garage);
 
             string line;
             while ((line = Console.ReadLine()) != null)

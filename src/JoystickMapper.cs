@@ -5,6 +5,7 @@ using Assets.Logic.Controls.InputHandler;
 using Assets.Logic.Actors.BattleCars;
 using Assets.Logic.Globalization;
 using Assets.Logic.GUIS.Toastz;
+using Assets.Logic.Scene;
 
 /// <summary>
 /// Turns drag input into steering for ControlTarget and keeps this object, the camera, following
@@ -77,7 +78,7 @@ public class JoystickMapper : MonoBehaviour {
             // Disposed before loading so the handler's event subscribers don't carry over to the
             // next scene.
             HandlerFactory.Dispose();
-            Application.LoadLevel(2);
+            Application.LoadLevel((int)Scenes.Armory);
         }
 
     } 

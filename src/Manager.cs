@@ -9,6 +9,7 @@ using Assets.Logic.GUIS;
 using Assets.Logic.GUIS.Toastz;
 using Assets.Logic.Velnefen;
 using Assets.Logic.Mission;
+using Assets.Logic.Scene;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -329,13 +330,14 @@ public class Manager
     public event DlgOnGameEnd OnGameEnd;
 
     /// <summary>
-    /// Resets state before loading scene 1, so the new scene sees clean lists and zero points.
+    /// Resets state before loading the death match, so the new scene sees clean lists and zero
+    /// points.
     /// </summary>
     public void StartMatch(bool reloadPD)
     {
         ResetManager();
         GameState = GameStates.OnPlay;
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)Scenes.DeathMatch);
     }
 
     /// <summary>

@@ -191,13 +191,13 @@ namespace Assets.Logic.Actors
             System.Random rnd = new System.Random();
 
             // Drops a power-up about 31% of the time (0 to 30 of 100). About 21% of drops are
-            // forced to type 5.
+            // forced to Gold.
             if (rnd.Next(100) <= 30)
             {
                 int rndEnum = rnd.Next(allEnumCount);
                 if (rnd.Next(100) <= 20)
                 {
-                    rndEnum = 5;
+                    rndEnum = (int)PowerUpTypes.Gold;
                 }
                 // First throws if no PowerUps prefab carries the chosen type.
                 GameObject prefabPowerUp = PowerUps.First(d => (int)((Assets.Logic.Actors.PowerUps.IPowerUp)d.GetComponent(typeof(Assets.Logic.Actors.PowerUps.IPowerUp))).PowerUpType == rndEnum);

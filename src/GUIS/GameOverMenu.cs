@@ -8,6 +8,7 @@ using Assets.Logic.Data;
 using Assets.Logic.Globalization;
 using UnityEngine.UI;
 using Assets.Logic.GUIS.Toastz;
+using Assets.Logic.Scene;
 
 namespace Assets.Logic.GUIS
 {
@@ -60,8 +61,9 @@ namespace Assets.Logic.GUIS
         }
         public void AddTurretToTresure()
         {
-            // The store holds 15 turrets at most; the same 15 is shown in the counter text.
-            if (DataManager.Instance.CurrentData.TurretTressure.Count >= 15)
+            // The store holds TurretLimit turrets at most; the same limit is shown in the counter
+            // text.
+            if (DataManager.Instance.CurrentData.TurretTressure.Count >= DataManager.TurretLimit)
             {
                 Manager.Instance.Toast(i18N.Instance.Labels.ArmoryIsFull, ToastTypes.OK);
                 return;
@@ -75,7 +77,7 @@ namespace Assets.Logic.GUIS
         public void MainMenu()
         {
             Manager.Instance.ResetManager();
-            Application.LoadLevel(0);
+            Application.LoadLevel((int)Scenes.Garage);
         }
         public void Restart()
         {
@@ -165,7 +167,7 @@ namespace Assets.Logic.GUIS
             {
                 go.SetActive(!isLooted);
             }
-            TurretCounter.GetComponent<Text>().text = string.Format("{0}/{1}", DataManager.Instance.CurrentData.TurretTressure.Count, 15);
+            TurretCounter.GetComponent<Text>().text = string.Format("{0}/{1}", DataManager.Instance.CurrentData.TurretTressure.Count, DataManager.TurretLimit);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Assets.Logic.Controls.InputHandler;
 using Assets.Logic.Data;
+using Assets.Logic.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,7 +35,7 @@ namespace Assets.Logic.GUIS
             Application.targetFrameRate = 30;
             QualitySettings.vSyncCount = 2;
             DataManager.Instance.LoadData();
-            Application.LoadLevel(2);
+            Application.LoadLevel((int)Scenes.Armory);
         }
         // Update is called once per frame
         void Update()

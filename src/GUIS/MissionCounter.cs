@@ -13,8 +13,8 @@ namespace Assets.Logic.GUIS
         // Use this for initialization
         void Start()
         {
-            // The format gets the level index and a fixed total of 50.
-            string lvlText =  string.Format(i18N.Instance.Labels.MissionIndex, DataManager.Instance.LevelIndex, 50);
+            // The format gets the level index and the total, LevelLimit.
+            string lvlText =  string.Format(i18N.Instance.Labels.MissionIndex, DataManager.Instance.LevelIndex, DataManager.LevelLimit);
             // Once every mission is done, the index text is replaced by the all-complete label.
             if(DataManager.Instance.IsAllMissionsComplated)
                 lvlText = i18N.Instance.Labels.AlllevelsComplated;
