@@ -38,22 +38,22 @@ namespace Assets.Logic.Data
                 new CompactVehicle{IsSelected=true,VehicleType=BattleVehicles.EN6,Life=120,IsEnemy=true,BattleValue=25,Speed=8,WaveLimit=7},
                 new CompactVehicle{IsSelected=true,VehicleType=BattleVehicles.EN4,Life=130,IsEnemy=true,BattleValue=25,Speed=10,WaveLimit=20},
                 new CompactVehicle{IsSelected=true,VehicleType=BattleVehicles.EN2, Life=35,IsEnemy=true,BattleValue=100,Speed=20,WaveLimit=30},
-                new CompactVehicle{IsSelected=true,VehicleType=BattleVehicles.EN3,Life=400,IsEnemy=true,BattleValue=DataManager.LevelLimit,Speed=10,WaveLimit=40},
+                new CompactVehicle{IsSelected=true,VehicleType=BattleVehicles.EN3,Life=400,IsEnemy=true,BattleValue=50,Speed=10,WaveLimit=40},
             };
 
             this.Turrets = new List<ITurret>
             {
-                new CompactTurret{ShootDelay=LevelLimit, STSDelay=5, Range=20, TurretType=TurretTypes.TR1, Label="Plasma", Shell=new CompactShell{ Damage=40,Speed=20}},
+                new CompactTurret{ShootDelay=50, STSDelay=5, Range=20, TurretType=TurretTypes.TR1, Label="Plasma", Shell=new CompactShell{ Damage=40,Speed=20}},
                 new CompactTurret{ShootDelay=5, STSDelay=5, Range=10, TurretType=TurretTypes.TR3, Label="Laser", Shell=new CompactShell{ Damage=15}},
                 new CompactTurret{ShootDelay=70, STSDelay=5, Range=20, TurretType=TurretTypes.TR4, Label="Multi Shot", Shell=new CompactShell{ Damage=10,Speed=20}},
                 new CompactTurret{ShootDelay=150, STSDelay=5, Range=20, TurretType=TurretTypes.TR5, Label="Rocket", Shell=new CompactShell{ Damage=43,Speed=12}},
                 
-                new CompactTurret{ShootDelay=LevelLimit, STSDelay=5, Range=20, TurretType=TurretTypes.EN1, Label="Enemy Plasma", IsEnemyTurret=true, Shell=new CompactShell{ Damage=25,Speed=20}},
-                new CompactTurret{ShootDelay=LevelLimit, STSDelay=5, Range=20, TurretType=TurretTypes.EN2, Label="Enemy ShotGun", IsEnemyTurret=true, Shell=new CompactShell{ Damage=10,Speed=20}},
+                new CompactTurret{ShootDelay=50, STSDelay=5, Range=20, TurretType=TurretTypes.EN1, Label="Enemy Plasma", IsEnemyTurret=true, Shell=new CompactShell{ Damage=25,Speed=20}},
+                new CompactTurret{ShootDelay=50, STSDelay=5, Range=20, TurretType=TurretTypes.EN2, Label="Enemy ShotGun", IsEnemyTurret=true, Shell=new CompactShell{ Damage=10,Speed=20}},
                 new CompactTurret{ShootDelay=10, STSDelay=5, Range=20, TurretType=TurretTypes.EN3, Label="Enemy Chain Gun", IsEnemyTurret=true, Shell=new CompactShell{ Damage=3,Speed=20}},
 
                 new CompactTurret{ShootDelay=120, STSDelay=5, Range=50, TurretType=TurretTypes.TR6, Label="Sniper",  Shell=new CompactShell{ Damage=15,Speed=20}},
-                new CompactTurret{ShootDelay=LevelLimit, STSDelay=5, Range=20, TurretType=TurretTypes.TR7, Label="Shocker",  Shell=new CompactShell{ Damage=20,Speed=20}},
+                new CompactTurret{ShootDelay=50, STSDelay=5, Range=20, TurretType=TurretTypes.TR7, Label="Shocker",  Shell=new CompactShell{ Damage=20,Speed=20}},
                 new CompactTurret{ShootDelay=100, STSDelay=10, Range=100, TurretType=TurretTypes.TR8, Label="Mine",  Shell=new CompactShell{ Damage=40,Speed=0}},
                 new CompactTurret{ShootDelay=10, STSDelay=5, Range=20, TurretType=TurretTypes.TR2, Label="Gatling",  Shell=new CompactShell{ Damage=5,Speed=20}},
             };
