@@ -226,7 +226,7 @@ public class Manager
             {
                 pointValue = targetPointTreshold;
             }
-            float rate = float.Parse(pointValue.ToString()) / float.Parse(targetPointTreshold.ToString());
+            float rate = (float)pointValue / targetPointTreshold;
 
             var turrets = DataManager.Instance.Turrets.Where(d => !d.IsEnemyTurret);
             // Picks a random non-enemy turret; an empty list makes Next(0) return 0 and ElementAt

@@ -200,8 +200,8 @@ namespace Assets.Logic.Actors
                     rndEnum = (int)PowerUpTypes.Gold;
                 }
                 // First throws if no PowerUps prefab carries the chosen type.
-                GameObject prefabPowerUp = PowerUps.First(d => (int)((Assets.Logic.Actors.PowerUps.IPowerUp)d.GetComponent(typeof(Assets.Logic.Actors.PowerUps.IPowerUp))).PowerUpType == rndEnum);
-                GameObject powerUp = (GameObject)Instantiate(prefabPowerUp, obj.transform.position, Quaternion.identity);
+                GameObject prefabPowerUp = PowerUps.First(d => (int)((IPowerUp)d.GetComponent(typeof(IPowerUp))).PowerUpType == rndEnum);
+                Instantiate(prefabPowerUp, obj.transform.position, Quaternion.identity);
             }
 
         }

@@ -83,7 +83,6 @@ namespace Assets.Logic.Data
         {
             get
             {
-                var sent = bake.Clone();
                 LoadData();
                 CurrentData.Purify();
 
@@ -158,7 +157,6 @@ namespace Assets.Logic.Data
 
             var mtVal = (int)CurrentData.Mission.MissionType + 1;
             var maxMT = Enum.GetValues(typeof(MissionTypes)).Cast<MissionTypes>().Max();
-            var minMT = Enum.GetValues(typeof(MissionTypes)).Cast<MissionTypes>().Min();
 
             if (mtVal <= (int)maxMT)
                 nextMission.MissionType = (MissionTypes)mtVal;

@@ -28,7 +28,7 @@ namespace Assets.Logic.GUIS
 
         public static float DIPWidth(float widthRef)
         {
-            return (float)Screen.width * widthRef;
+            return Screen.width * widthRef;
         }
 
 

@@ -45,21 +45,18 @@ namespace Assets.Logic.GUIS
         public void Bind(ITurret turret)
         {
 
-            ITurret t = (ITurret)turret;
-            IUnlockable iU = t as IUnlockable;
             string text = string.Empty;
 
-            // The turret must also implement IUnlockable; the cast gives null otherwise.
-            if (!iU.Unlocked)
+            if (!turret.Unlocked)
             {
                 // Locked turrets show the cost, then one "??" line per effect instead of its
                 // value.
-                text += string.Format(" LOCKED! ({0} Gems){1}", iU.Cost, Environment.NewLine);
+                text += string.Format(" LOCKED! ({0} Gems){1}", turret.Cost, Environment.NewLine);
             }
-            foreach (Effect effect in t.Effects)
+            foreach (Effect effect in turret.Effects)
             {
 
-                if (iU.Unlocked)
+                if (turret.Unlocked)
                 {
                     // DumpedValue is a fraction; for example 0.25 becomes 25 in the label format.
                     text += string.Format("{0} {1}",

@@ -20,7 +20,7 @@ namespace Assets.Logic.GUIS
            if (Manager.Instance.CurrentMission.SetValue != lastSetValue
                 && lastSetValue < Manager.Instance.CurrentMission.GoalValue)
             {
-                float ratio = ((float)Manager.Instance.CurrentMission.SetValue / (float)Manager.Instance.CurrentMission.GoalValue);
+                float ratio = ((float)Manager.Instance.CurrentMission.SetValue / Manager.Instance.CurrentMission.GoalValue);
                 // Clamps progress past the goal, e.g. 12 of 10, to a full bar.
                 if (ratio > 1f)
                 {

@@ -111,8 +111,6 @@ public class TurretBox : BaseGUI
             return;
         }
 
-        var infoBox = GameObject.Find("InfoBox");
-        var abstractCtrlName = infoBox.name;
         GameObject.Find("InfoBox").GetComponent<InfoTextOBJ>().Bind(Turret);
         base.Touched();
         gameObject.transform.Find("Selector").gameObject.SetActive(true);

@@ -44,7 +44,7 @@ namespace Assets.Logic.Actors.BattleCars
             get
             {
                 // Always null, since this type is not backed by a scene object.
-                return (null as UnityEngine.GameObject);
+                return null;
             }
             set
             {

@@ -116,7 +116,7 @@ namespace Assets.Logic.Actors.Turrets
         /// </summary>
         public virtual void Init()
         {
-            shotPointer = gameObject.transform.Find("ShotPoint") as Transform;
+            shotPointer = gameObject.transform.Find("ShotPoint");
             State = TurretStates.Searching;
 
             if (Effects != null)
@@ -149,7 +149,7 @@ namespace Assets.Logic.Actors.Turrets
                                     var pad = GameObject.Find("Master").GetComponent<JoystickMapper>();
                                     // The joystick's MoveSpeed is overwritten with the boosted
                                     // speed so the stick moves the car at the new rate.
-                                    Parent.Speed += efc.DumpedValue * Parent.Speed; ;
+                                    Parent.Speed += efc.DumpedValue * Parent.Speed;
                                     pad.MoveSpeed = Parent.Speed;
                                     break;
                                 }
