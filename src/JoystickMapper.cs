@@ -129,9 +129,9 @@ public class JoystickMapper : MonoBehaviour {
         // +Z, and a drag right gives 90.
         ControlTarget.transform.eulerAngles = new Vector3(0,-(Mathf.Atan2(handler.CurrentPostion.y-handler.InitialPosition.y,handler.CurrentPostion.x-handler.InitialPosition.x) * 180 / Mathf.PI)+90,0);
 
-        var delt = ControlTarget.transform.forward;
+        var direction = ControlTarget.transform.forward;
         // Steps forward by MoveSpeed multiplied by the frame time, keeping the height unchanged.
-        var pos = Vector3.ClampMagnitude(delt.normalized, MoveSpeed * Time.deltaTime) + ControlTarget.transform.position;
+        var pos = Vector3.ClampMagnitude(direction.normalized, MoveSpeed * Time.deltaTime) + ControlTarget.transform.position;
 
         pos.y = ControlTarget.transform.position.y;
         var rig = ControlTarget.GetComponent<Rigidbody>();

@@ -113,10 +113,10 @@ namespace Assets.Logic.Actors
 
                 var randomItem = data.ElementAt(rnd.Next(data.Count()));
                 Vector3 playerPosition = Manager.Instance.Player.GO.transform.position;
-                var f = SpawnPoints.OrderByDescending(d => Vector3.Distance(d.transform.position, playerPosition));
+                var spawnPointsByDistance = SpawnPoints.OrderByDescending(d => Vector3.Distance(d.transform.position, playerPosition));
                 // The point closest to the player is dropped. Next(Count-1) also never picks the
                 // last remaining point, so with 4 points only the two farthest are used.
-                List<GameObject> possibleSpawnPoints = f.Take(SpawnPoints.Length - 1).ToList();
+                List<GameObject> possibleSpawnPoints = spawnPointsByDistance.Take(SpawnPoints.Length - 1).ToList();
                 
                 Vector3 spawnPoint = possibleSpawnPoints[rnd.Next(possibleSpawnPoints.Count-1)].transform.position;
 
@@ -140,10 +140,10 @@ namespace Assets.Logic.Actors
             List<ITurret> result = new List<ITurret>();
             for(int i =0;i<cnt;i++)
             {
-                var debugTest = new CompactTurret();
-                InterfaceMapper.Map<ITurret>(data.ElementAt(rnd.Next(data.Count())), debugTest);
-                debugTest.SocketIndex = result.Count;
-                result.Add(debugTest);
+                var turret = new CompactTurret();
+                InterfaceMapper.Map<ITurret>(data.ElementAt(rnd.Next(data.Count())), turret);
+                turret.SocketIndex = result.Count;
+                result.Add(turret);
             }
             return result;
         }

@@ -120,11 +120,11 @@ namespace Assets.Logic.GUIS
             }
            
           
-            List<ITurret> trutrelist = DataManager.Instance.CurrentData.TurretTressure
+            List<ITurret> pageTurrets = DataManager.Instance.CurrentData.TurretTressure
                     .Skip(PageIndex * pageSize).Take(pageSize).ToList();
-            int tf = 0;
+            int boxIndex = 0;
             turretList = new List<GameObject>();
-            foreach (ITurret t in trutrelist)
+            foreach (ITurret t in pageTurrets)
             {
                 GameObject box = (GameObject)UnityEngine.Object.Instantiate(TurretBox);
                 box.transform.parent = gameObject.transform;
@@ -132,7 +132,7 @@ namespace Assets.Logic.GUIS
                 recttrans.localScale = new Vector3(1f, 1f, 1f);
                 // Boxes are spaced 100 units apart from the left edge plus 70. With width 600, box
                 // 0 sits at -230 and box 1 at -130.
-                recttrans.anchoredPosition = new Vector3((tf * 100) - ( parentRect.rect.width/2) + 70, 1, 1);
+                recttrans.anchoredPosition = new Vector3((boxIndex * 100) - ( parentRect.rect.width/2) + 70, 1, 1);
                 recttrans.localPosition = new Vector3(recttrans.localPosition.x, recttrans.localPosition.y, 0);
                 recttrans.localRotation = new Quaternion(0, 0, 0, 0);
 
@@ -140,7 +140,7 @@ namespace Assets.Logic.GUIS
                 tb.Turret = t;
                 tb.OnTouch += new DlgOnTouch(tb_OnTouch);
                 tb.AbstractBox = true;
-                tf++;
+                boxIndex++;
                 turretList.Add(box);
             }
             // The LootMenu objects stay visible only while an unkept looted turret exists.
@@ -160,7 +160,7 @@ namespace Assets.Logic.GUIS
 
                 loot.GetComponent<TurretBox>().Turret = Manager.Instance.AchievedTurret;
                 loot.GetComponent<TurretBox>().AbstractBox = true;
-                tf++;
+                boxIndex++;
             }
             GameObject[] lootMenu = GameObject.FindGameObjectsWithTag("LootMenu");
             foreach (GameObject go in lootMenu)

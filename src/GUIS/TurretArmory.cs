@@ -186,8 +186,8 @@ namespace Assets.Logic.GUIS
 
             rect = VehicleContainer.GetComponent<RectTransform>().rect;
 
-            var vitim = DataManager.Instance.CurrentData.Vehicles.ToList();
-            for (int j = 0; j < vitim.Count; j++)
+            var vehicles = DataManager.Instance.CurrentData.Vehicles.ToList();
+            for (int j = 0; j < vehicles.Count; j++)
             {
                 GameObject thumb = (GameObject)Instantiate(VehicleBox);
                 thumb.transform.parent = VehicleContainer.transform;
@@ -199,13 +199,13 @@ namespace Assets.Logic.GUIS
                 // Vehicles are spaced one width apart plus a 70 unit gap, on one row.
                 tr.anchoredPosition3D = new Vector3(tr.rect.width + j * tr.rect.width + j * 70, 0, 0);
 
-                var vectrl = vitim.ElementAt(j);
+                var vehicle = vehicles.ElementAt(j);
                 var vb = thumb.GetComponent<VehicleBox>();
-                vb.Vehicle = vectrl;
+                vb.Vehicle = vehicle;
                 vb.OnTouch += vb_OnTouch;
                 vb.OnUnlock += vb_OnUnlock;
 
-                switch (vectrl.VehicleType)
+                switch (vehicle.VehicleType)
                 {
                     // TP2 has no locked texture and always shows the unlocked art; types other
                     // than TP1 to TP4 keep the prefab texture.
@@ -213,13 +213,13 @@ namespace Assets.Logic.GUIS
                         thumb.GetComponent<UnityEngine.UI.RawImage>().texture = BuggyTexture;
                         break;
                     case BattleVehicles.TP1:
-                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vectrl.Unlocked ? DusterTexture : DusterTextureLOCK;
+                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vehicle.Unlocked ? DusterTexture : DusterTextureLOCK;
                         break;
                     case BattleVehicles.TP3:
-                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vectrl.Unlocked ? TitanTexture : TitanTextureLOCK;
+                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vehicle.Unlocked ? TitanTexture : TitanTextureLOCK;
                         break;
                     case BattleVehicles.TP4:
-                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vectrl.Unlocked ? GoliathTexture : GoliathTextureLOCK;
+                        thumb.GetComponent<UnityEngine.UI.RawImage>().texture = vehicle.Unlocked ? GoliathTexture : GoliathTextureLOCK;
                         break;
                     case BattleVehicles.TP5:
                         break;
@@ -243,7 +243,7 @@ namespace Assets.Logic.GUIS
 
                 // Vehicles are matched by type rather than by reference, so the frame survives a
                 // reload of the data.
-                if (DataManager.Instance.CurrentData.Vehicle != null && DataManager.Instance.CurrentData.Vehicle.VehicleType == vectrl.VehicleType)
+                if (DataManager.Instance.CurrentData.Vehicle != null && DataManager.Instance.CurrentData.Vehicle.VehicleType == vehicle.VehicleType)
                 {
                     enableSelectionFrame(thumb.transform, true);
                 }

@@ -277,9 +277,9 @@ namespace Assets.Logic.Actors.BattleCars
 
             if (Explosion != null)
             {
-                GameObject tmp = (GameObject)Instantiate(Explosion);
-                tmp.transform.position = gameObject.transform.position;
-                Destroy(tmp,5);
+                GameObject explosion = (GameObject)Instantiate(Explosion);
+                explosion.transform.position = gameObject.transform.position;
+                Destroy(explosion,5);
             }
 
             Destroy(this.gameObject);

@@ -12,7 +12,7 @@ namespace Assets.Logic.Actors.Turrets
         //Flag que indica o limite de tempo para sumir o laser trace
         float traceFadeLimit { get; set; }
         //Contador atual do laser trace
-        float cCnt { get; set; }
+        float traceCounter { get; set; }
 
         /// <summary>
         /// Instance of the neec line renderer
@@ -44,7 +44,7 @@ namespace Assets.Logic.Actors.Turrets
                     PlaySound();
 
                     // Resets the fade counter so the trace draws at full width again.
-                    cCnt = 0;
+                    traceCounter = 0;
                     Line.SetPosition(0, this.ShotPoint);
                     Line.SetPosition(1, hit.point);
                     vehicle.Life -= Damage;
@@ -60,12 +60,12 @@ namespace Assets.Logic.Actors.Turrets
             //Sync rotation if has target
             base.HandleTurretAction();
 
-            if (cCnt <= traceFadeLimit)
+            if (traceCounter <= traceFadeLimit)
             {
                 // Counts frames, not seconds. Example: ShootDelay 40 gives limit 30, so the width
                 // fades from 0.3 and 1 to 0.1 and 0 over 30 frames.
-                Line.SetWidth(Mathf.Lerp(0.3f, 0.1f, (cCnt / traceFadeLimit)), Mathf.Lerp(1f, 0f, (cCnt / traceFadeLimit)));
-                cCnt++; 
+                Line.SetWidth(Mathf.Lerp(0.3f, 0.1f, (traceCounter / traceFadeLimit)), Mathf.Lerp(1f, 0f, (traceCounter / traceFadeLimit)));
+                traceCounter++; 
             }
 
 
