@@ -50,29 +50,29 @@ public class Manager
     }
 
 
-    public GameObject noBbtn;
-    public GameObject NoBbtn
+    public GameObject noBtn;
+    public GameObject NoBtn
     {
         get
         {
-            if (noBbtn == null)
+            if (noBtn == null)
             {
-                noBbtn = Toaster.transform.Find("BtnNo").gameObject;
+                noBtn = Toaster.transform.Find("BtnNo").gameObject;
             }
-            return noBbtn;
+            return noBtn;
         }
     }
 
-    public GameObject okBTN;
+    public GameObject okBtn;
     public GameObject OkBtn
     {
         get
         {
-            if (okBTN == null)
+            if (okBtn == null)
             {
-                okBTN = Toaster.transform.Find("BtnOK").gameObject;
+                okBtn = Toaster.transform.Find("BtnOK").gameObject;
             }
-            return okBTN;
+            return okBtn;
         }
     }
 
@@ -101,12 +101,12 @@ public class Manager
         {
             case ToastTypes.YesNo:
                 YesBtn.SetActive(true);
-                NoBbtn.SetActive(true);
+                NoBtn.SetActive(true);
                 OkBtn.SetActive(false);
                 break;
             case ToastTypes.OK:
                 YesBtn.SetActive(false);
-                NoBbtn.SetActive(false);
+                NoBtn.SetActive(false);
                 OkBtn.SetActive(true);
                 break;
         }

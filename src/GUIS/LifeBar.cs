@@ -9,12 +9,12 @@ namespace Assets.Logic.GUIS
     public class LifeBar : BaseGUI
     {
         /// <summary>
-        /// Gets or sets the initial w.
+        /// Gets or sets the initial size.
         /// </summary>
         /// <value>
-        /// The initial w.
+        /// The initial size.
         /// </value>
-        public Vector2 initialW { get; set; }
+        public Vector2 initialSize { get; set; }
         /// <summary>
         /// Starts at 0, so a player whose life is already 0 is not redrawn until life changes.
         /// </summary>
@@ -28,7 +28,7 @@ namespace Assets.Logic.GUIS
         public virtual void Init()
         {
             // The size at start is the full-bar size that all ratios scale.
-            initialW = this.gameObject.GetComponent<RectTransform>().sizeDelta;
+            initialSize = this.gameObject.GetComponent<RectTransform>().sizeDelta;
         }
 
         void Update()
@@ -44,7 +44,7 @@ namespace Assets.Logic.GUIS
                 // Width scales with life over max life. 50 of 200 keeps a quarter of the start
                 // width, and the color is a quarter of the way from LowColor to HighColor.
                 float ratio = Manager.Instance.Player.Life / Manager.Instance.Player.MaxLife;
-                this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(initialW.x * ratio, initialW.y);
+                this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(initialSize.x * ratio, initialSize.y);
                 this.gameObject.GetComponent<Image>().color = Color.Lerp(LowColor, HighColor, ratio);
                 lastUpdatedLife = Manager.Instance.Player.Life;
             }

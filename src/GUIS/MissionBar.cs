@@ -26,7 +26,7 @@ namespace Assets.Logic.GUIS
                 {
                     ratio = 1f;
                 }
-                this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(initialW.x * ratio, initialW.y);
+                this.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(initialSize.x * ratio, initialSize.y);
                 this.gameObject.GetComponent<Image>().color = Color.Lerp(LowColor, HighColor, ratio);
                 lastSetValue = Manager.Instance.CurrentMission.SetValue;
             }

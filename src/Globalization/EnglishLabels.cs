@@ -50,7 +50,7 @@ namespace Assets.Logic.Globalization
         /// <summary>
         /// {0} is the goal count and {1} the localized power-up name, e.g. "Collect 5 Shield(s)".
         /// </summary>
-        public string CollectNDamage { get { return "Collect {0} {1}(s)"; } }
+        public string CollectNPowerUpType { get { return "Collect {0} {1}(s)"; } }
         public string CollectNPowerUp { get { return "Collect {0} power up(s)"; } }
         #endregion
 

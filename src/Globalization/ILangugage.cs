@@ -37,7 +37,7 @@ namespace Assets.Logic.Globalization
         string DestroyNEnemyies { get; } //1=amount
         string CollectNPoints { get; } //1=amount
         string DealNDamage { get; } //1=amount
-        string CollectNDamage { get; } //1=amount
+        string CollectNPowerUpType { get; } //1=amount
         string CollectNPowerUp { get; } //1=PowerUpName, 2=amount
         /// <summary>
         /// Power-up display names do not all match PowerUpTypes member names, so map them

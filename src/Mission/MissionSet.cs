@@ -120,7 +120,7 @@ namespace Assets.Logic.Mission
                 case MissionTypes.CollectNPoweUp:
                     if (PowerUpType.HasValue)
                     {
-                        return string.Format(Globalization.i18N.Instance.Labels.CollectNDamage, GoalValue, getPowerUpString);
+                        return string.Format(Globalization.i18N.Instance.Labels.CollectNPowerUpType, GoalValue, getPowerUpString);
                     }
                     return string.Format(Globalization.i18N.Instance.Labels.CollectNPowerUp, GoalValue);
             }
