@@ -18,9 +18,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One short test for each job of the game, as a player reaches it.
+    /// One short test for each thing the game does, as a player reaches it.
     /// </summary>
-    public class JobTests : GameTest
+    public class FeatureTests : GameTest
     {
         [Fact]
         public void TitleTapCreatesThePlayerDataAndOpensTheArmory()
